@@ -88,13 +88,11 @@ namespace Quaratia.International {
 							inConstant = true;
 							continue;
 
-						// The comment loop consumes the newline itself, so an entry before "#" on
-						// the same line is kept pending and joined with the next line.
+						// A comment runs to the line end, which then ends the entry before it.
 						case '#':
 							int next;
 							while ((next = sr.Read()) != '\n' && next != -1) ;
-							lineNumber++;
-							continue;
+							goto case '\n';
 
 						default:
 							// Letters are upper-cased because Keys.A through Keys.Z share the

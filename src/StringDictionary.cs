@@ -77,13 +77,11 @@ namespace Quaratia.International {
 							inConstant = true;
 							continue;
 
-						// The comment loop consumes the newline itself, so text before "#" is not
-						// stored until a later newline ends the entry.
+						// A comment runs to the line end, which then ends the entry before it.
 						case '#':
 							int next;
 							while ((next = sr.Read()) != '\n' && next != -1) ;
-							lineNumber++;
-							continue;
+							goto case '\n';
 					}
 				}
 			} catch (Exception e) {

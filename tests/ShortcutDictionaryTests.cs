@@ -13,7 +13,7 @@ namespace Quaratia.International.Tests {
 		[Fact]
 		public void ReadsModifiersKeysAndNames() {
 			string error;
-			Dictionary<Keys, Keys> entries = Load("# shortcuts\n^S :: ^[F2]\r\n~f :: ~4\n[F5] :: _\n^X ::\n", out error);
+			Dictionary<Keys, Keys> entries = Load("# shortcuts\n^S :: ^[F2] # save\r\n~f :: ~4\n[F5] :: _\n^X ::\n", out error);
 
 			Assert.Null(error);
 			Assert.Equal(4, entries.Count);

@@ -12,7 +12,7 @@ namespace Quaratia.International.Tests {
 		[Fact]
 		public void ReadsEntriesEscapesAndComments() {
 			string error;
-			Dictionary<string, string> entries = Load("# German\n\"&Open\" :: \"Ö&ffnen\"\r\n\"OK\" :: _\n\"Tab\" :: \"a\\\"b\\\\c\\nd\\re\\tf\"\n", out error);
+			Dictionary<string, string> entries = Load("# German\n\"&Open\" :: \"Ö&ffnen\" # File menu\r\n\"OK\" :: _\n\"Tab\" :: \"a\\\"b\\\\c\\nd\\re\\tf\"\n", out error);
 
 			Assert.Null(error);
 			Assert.Equal(2, entries.Count);
