@@ -21,10 +21,13 @@ namespace Quaratia.International {
 			bool inConstant = false;
 			Keys dst = Keys.None;
 			int lineNumber = 1;
+			bool atEnd = false;
 
 			try {
-				while (!sr.EndOfStream) {
-					char c = (char)sr.Read();
+				// The end of the file ends the last line as a line break does.
+				while (!atEnd) {
+					atEnd = sr.EndOfStream;
+					char c = atEnd ? '\n' : (char)sr.Read();
 
 					switch (c) {
 						case '[':
@@ -97,7 +100,7 @@ namespace Quaratia.International {
 						default:
 							// Letters are upper-cased because Keys.A through Keys.Z share the
 							// codes of 'A' through 'Z'; "a" becomes 65, Keys.A.
-							int key = c.ToString().ToUpper()[0];
+							int key = c.ToString().ToUpperInvariant()[0];
 
 							if (33 <= key && key <= 126) {
 								if (!inConstant)
@@ -127,8 +130,11 @@ namespace Quaratia.International {
 
 			// Text between brackets must be a Keys member name, such as "[F5]"; an unknown name
 			// throws ArgumentException and is reported with the line number.
-			for (char c = (char)reader.Read(); c != ']'; c = (char)reader.Read())
+			for (char c = (char)reader.Read(); c != ']'; c = (char)reader.Read()) {
 				stringBuilder.Append(c);
+				if (reader.EndOfStream)
+					throw new Exception("Unterminated key name");
+			}
 
 			Keys key = (Keys)Enum.Parse(typeof(Keys), stringBuilder.ToString());
 			return key;

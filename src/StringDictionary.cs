@@ -20,10 +20,13 @@ namespace Quaratia.International {
 			bool inConstant = false;
 			string translation = null;
 			int lineNumber = 1;
+			bool atEnd = false;
 
 			try {
-				while (!sr.EndOfStream) {
-					char c = (char)sr.Read();
+				// The end of the file ends the last line as a line break does.
+				while (!atEnd) {
+					atEnd = sr.EndOfStream;
+					char c = atEnd ? '\n' : (char)sr.Read();
 
 					switch (c) {
 						// The first quoted string is the English text, and a second one counts
@@ -98,7 +101,7 @@ namespace Quaratia.International {
 		static string ReadString(StreamReader reader) {
 			StringBuilder stringBuilder = new StringBuilder();
 
-			while (true) {
+			while (!reader.EndOfStream) {
 				char c = (char)reader.Read();
 
 				switch (c) {
@@ -125,6 +128,8 @@ namespace Quaratia.International {
 						continue;
 				}
 			}
+
+			throw new Exception("Unterminated string");
 		}
 
 		// http://msdn.microsoft.com/en-us/library/h21280bw.aspx

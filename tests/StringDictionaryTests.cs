@@ -24,6 +24,7 @@ namespace Quaratia.International.Tests {
 		[InlineData("\"A\" :: \"B\"\n\"A\" :: \"C\"\n", "Error at line 2: English string A seen twice")]
 		[InlineData("# comment\n\"A\" \"B\"\n", "Error at line 2: Incorrect syntax")]
 		[InlineData("\"A\" :: \"B\n\"\n", "Error at line 1: Unterminated string")]
+		[InlineData("\"A\" :: \"B", "Error at line 1: Unterminated string")]
 		[InlineData("\n\"A\" : \"B\"\n", "Error at line 2: Unrecognized Constant")]
 		public void ReportsFaultsWithLineNumber(string text, string expected) {
 			string error;
