@@ -136,8 +136,7 @@ namespace Quaratia.International {
 					throw new Exception("Unterminated key name");
 			}
 
-			Keys key = (Keys)Enum.Parse(typeof(Keys), stringBuilder.ToString());
-			return key;
+			return (Keys)Enum.Parse(typeof(Keys), stringBuilder.ToString());
 		}
 	}
 }
